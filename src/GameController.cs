@@ -50,7 +50,7 @@ public class GameController : MonoBehaviour
 			mainlight.intensity = 0.1f;
 			mainlight.shadows= LightShadows.None;
 		}
-        Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
     }
 
     void Start()
