@@ -122,7 +122,7 @@ public class GameController : MonoBehaviour
             // also try to destory all pre pref prefab and recalled this function // just for those enemies which are falling behind or wondring here or there!
             Radar playerRadarScriptComponent = playerRadarScript.GetComponent<Radar>();
             playerRadarScriptComponent.DestroypreviousRadarPrefabs();
-            playerRadarScriptComponent.callFunction();
+            playerRadarScriptComponent.CreateRadarPrefabs();
         }
     }
 

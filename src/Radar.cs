@@ -8,10 +8,10 @@ public class Radar : MonoBehaviour
 
     void Start()
     {
-        callFunction();
+        CreateRadarPrefabs();
     }
 
-    public void callFunction()
+    public void CreateRadarPrefabs()
     {
         foreach (GameObject enemy in GameObject.FindGameObjectsWithTag("Enemy"))
         {
