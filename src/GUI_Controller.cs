@@ -40,7 +40,7 @@ public class GUI_Controller : MonoBehaviour
         // Awake needs a main camera that carries a CameraKick component.
         weaponObj = Camera.main.transform.GetComponent<CameraKick>().weaponObj;
     	adstatus = true;
-    	calledOnce = true;
+    	successNotStarted = true;
     	gamestart = true;
   		gameover = false;
     	// Time.timeScale is global and survives a scene reload, so a retry or home load made while
@@ -68,15 +68,15 @@ public class GUI_Controller : MonoBehaviour
             Advertisement.Initialize(gameId, false);
         }
 	}
-    bool calledOnce;
+    bool successNotStarted;
 	// Update is called once per frame
 	void Update () {
-		// calledOnce makes sure the success coroutine is started only once per level, even though
+		// successNotStarted makes sure the success coroutine is started only once per level, even though
 		// the kill count stays at or above the target.
-		if ( calledOnce && KilledAnimals >= GameController.enemiesShouldDie)
+		if ( successNotStarted && KilledAnimals >= GameController.enemiesShouldDie)
         {
             StartCoroutine(waitforSuccess());
-            calledOnce = false;
+            successNotStarted = false;
         }
 	}
 	bool adstatus = true;
